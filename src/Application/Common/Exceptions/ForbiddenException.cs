@@ -1,0 +1,3 @@
+namespace Mivolin.Application.Common.Exceptions;
+
+public class ForbiddenException : Exception;

@@ -1,0 +1,6 @@
+namespace Mivolin.AspNetCore.Models;
+
+public class ErrorModel
+{
+    public string Error { get; set; } = "";
+}
