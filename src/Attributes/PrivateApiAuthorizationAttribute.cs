@@ -22,14 +22,14 @@ public class PrivateApiAuthorizationAttribute : ActionFilterAttribute
             context.HttpContext.Request.Headers.TryGetValue(ApiKeyHeaderName, out var apiKeys))
         {
             // Only the first header value is checked; extra values are ignored.
-            var identityProvider = apiKeys.FirstOrDefault();
+            var requestApiKey = apiKeys.FirstOrDefault();
 
             // FixedTimeEquals keeps the comparison time from revealing how many leading bytes
             // matched.
-            if (identityProvider is not null &&
+            if (requestApiKey is not null &&
                 CryptographicOperations.FixedTimeEquals(
                     Encoding.UTF8.GetBytes(apiKey),
-                    Encoding.UTF8.GetBytes(identityProvider)))
+                    Encoding.UTF8.GetBytes(requestApiKey)))
             {
                 var identity = new ClaimsIdentity("Bearer");
                 identity.AddClaim(new Claim(ClaimTypes.NameIdentifier, apiKey));
